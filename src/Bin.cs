@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Bin : BaseObject {
+
+	public BinSensor			binSensor;
+	
+	public bool 				isEmpty() {
+
+		return binSensor.binIsEmpty();
+	}
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class ObjectivesLayer : MonoBehaviour {
+
+    void Awake() {
+
+    }
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class PlatformValuesHolder : MonoBehaviour {
+
+    public float maxValue;
+    public float delay;
+
+}

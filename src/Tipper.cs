@@ -1,0 +1,88 @@
+using UnityEngine;
+
+public class Tipper : BaseLoadableVehicle {
+	
+	public HingeJoint2D armJoint1;
+	public AudioSource armAudioSource;
+	
+	private JointMotor2D armJoint1Motor;
+	private bool armAudioPlaying;
+
+	public override void onAwake(){
+		armJoint1Motor = armJoint1.motor;
+	}
+	
+	public override void onStart(){
+		if(!GameManager.getInstance.SETTING_SOUND_ENABLED){
+			engineAudioSource.mute = true;
+			armAudioSource.mute = true;
+		}
+	}
+	
+	public override void onUpdate(){
+	
+	}
+	
+	public override void onDigitalControllerChanged(float dirX, float dirY){
+
+	}
+	
+	public override void onUpDownControllerChanged(float y){
+		armJoint1Motor.motorSpeed = y * 15 * direction;
+		armJoint1Motor.maxMotorTorque = 100;
+		armJoint1.motor = armJoint1Motor;
+		if(!armAudioPlaying){
+			armAudioSource.Play();
+			armAudioPlaying = true;
+		}
+	}
+	
+	public override void stopLine(){
+		armJoint1Motor.motorSpeed = 0;
+		armJoint1Motor.maxMotorTorque = 100;
+		armJoint1.motor = armJoint1Motor;
+		if(armAudioPlaying){
+			armAudioSource.Stop();
+			armAudioPlaying = false;
+		}
+	}
+	
+	public override int setSpeed(){
+		return 450;
+	}
+	
+	public override int setMaxTorque(){
+		return 100;
+	}
+	
+	public override int setAcceleration(){
+		return 300;
+	}
+	
+	public override void onActivateVehicle(){
+		gameScene.displayController(false,true,true,false);
+	}
+		
+	public override VehicleType getVehicleType(){
+		return VehicleType.TIPPER;
+	}
+	
+	public override string getDriveVehicleString(){
+		return GameManager.getInstance.getTextLoader().VEHICLE_TIPPER;
+	}
+	
+	public override void onDeactivateVehicle(){
+		base.onDeactivateVehicle();
+		armJoint1Motor.motorSpeed = 0;
+		armJoint1Motor.maxMotorTorque = 100;
+		armJoint1.motor = armJoint1Motor;
+		if(armAudioPlaying){
+			armAudioSource.Stop();
+			armAudioPlaying = false;
+		}
+	}
+
+	public override string getLoadOnVehicleString(){
+		return GameManager.getInstance.getTextLoader().LOAD_ON_TIPPER;
+	}
+}
