@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 using UnityEngine.Advertisements;
-using UnityEngine.Analytics;
 
 using TMPro;
 using Facebook.Unity;

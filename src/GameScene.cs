@@ -10,7 +10,6 @@
  */
 using System;
 using System.Collections.Generic;
-using cakeslice;
 using Facebook.Unity;
 using TMPro;
 using UnityEngine;

@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.UI;
 using TMPro;
 
 public class SettingsScene : BaseScene {
@@ -185,7 +184,7 @@ public class SettingsScene : BaseScene {
             Touch[] touches = Input.touches;
             for (int touchId = 0; touchId < touches.Length; ++touchId)
             {
-                Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(0).position);
+                Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(touchId).position);
                 Vector2 mousePos2D = new Vector2(mousePosition.x, mousePosition.y);
                 Vector2 vector2 = Vector2.zero;
                 RaycastHit2D raycastHit2D = Physics2D.Raycast(mousePos2D, vector2);
