@@ -1,8 +1,8 @@
 /*
  * Part of the stand-in for the Unity player: helpers that build objects as the editor's scenes and
  * prefabs would hold them, with blank art. Fill gives a script every public reference field it
- * still lacks: the object's own component of that type, an existing script of that type in the
- * prefab, or a new child named after the field.
+ * still lacks, but those hidden from the inspector: the object's own component of that type, an
+ * existing script of that type in the prefab, or a new child named after the field.
  */
 using System;
 using System.Collections.Generic;
@@ -73,6 +73,10 @@ namespace Player {
             var used = new HashSet<Component>();
             foreach (Type t in types) {
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly)) {
+                    // Fields hidden from the inspector are never set in a prefab.
+                    if (f.IsDefined(typeof(HideInInspector), false)) {
+                        continue;
+                    }
                     if (f.GetValue(script) is UnityEngine.Object o && o != null) {
                         if (o is Component c) {
                             used.Add(c);

@@ -38,8 +38,8 @@ namespace Player {
 
         // Runs one command line and returns what it prints.
         public string Run(string line) {
-            int hash = line.IndexOf('#');
-            string[] words = (hash >= 0 ? line.Substring(0, hash) : line).Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
+            // A comment starts with a word that starts with '#' ("box#2" names the second box).
+            string[] words = line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries).TakeWhile(w => !w.StartsWith("#")).ToArray();
             if (words.Length == 0) {
                 return "";
             }
@@ -113,7 +113,7 @@ namespace Player {
             Vector3 c = centre(Find(name));
             int finger = nextFinger();
             held[name] = finger;
-            fingers[finger] = screenPoint(new Vector3(c.x + dx, c.y + dy, c.z));
+            fingers[finger] = onScreen(screenPoint(new Vector3(c.x + dx, c.y + dy, c.z)));
             Input.TouchDown(finger, fingers[finger]);
             Engine.Frame();
         }
@@ -122,7 +122,7 @@ namespace Player {
         public void Drag(string name, float dx, float dy) {
             int finger = heldFinger(name);
             float pixels = Screen.height / (2 * Camera.main.orthographicSize);
-            fingers[finger] = new Vector2(fingers[finger].x + dx * pixels, fingers[finger].y + dy * pixels);
+            fingers[finger] = onScreen(new Vector2(fingers[finger].x + dx * pixels, fingers[finger].y + dy * pixels));
             Input.TouchMove(finger, fingers[finger]);
             Engine.Frame();
         }
@@ -209,6 +209,11 @@ namespace Player {
             return new Vector2(s.x, s.y);
         }
 
+        // A held finger cannot leave the screen: moved past an edge, it stays on that edge.
+        private static Vector2 onScreen(Vector2 p) {
+            return new Vector2(Mathf.Clamp(p.x, 0, Screen.width), Mathf.Clamp(p.y, 0, Screen.height));
+        }
+
         public string Prefs() {
             return string.Join("\n", PlayerPrefs.All().OrderBy(p => p.Key, StringComparer.Ordinal).Select(p => p.Key + " = " + p.Value.Substring(1)));
         }
@@ -267,7 +272,7 @@ namespace Player {
                     return " text \"" + t.text.Replace("\n", "\\n") + "\"" + (t.font != null ? " font " + t.font.name : "");
                 case SpriteRenderer r:
                     Color k = r.color;
-                    return (r.enabled ? "" : " hidden") + (k.r == 1 && k.g == 1 && k.b == 1 && k.a == 1 ? "" : " colour " + k);
+                    return (r.enabled ? "" : " hidden") + (r.sprite != null && r.sprite.name != r.name ? " sprite " + r.sprite.name : "") + (k.r == 1 && k.g == 1 && k.b == 1 && k.a == 1 ? "" : " colour " + k);
                 case AudioSource a:
                     return (a.isPlaying ? " playing " + a.clip.name : "") + (a.mute ? " muted" : "");
                 case HingeJoint2D h:
