@@ -15,10 +15,9 @@ public enum Ferr2DT_TerrainDirection {
 
 public class Ferr2D_Path : MonoBehaviour {
     public List<Vector2> pathVerts = new List<Vector2>();
-    public int updates;
 
+    // Nothing is meshed: the terrain is its path.
     public void UpdateDependants(bool aIncludeColliders) {
-        updates++;
     }
 }
 

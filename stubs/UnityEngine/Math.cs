@@ -155,8 +155,6 @@ namespace UnityEngine {
         }
 
         public Vector3 size { get { return new Vector3(extents.x * 2, extents.y * 2, extents.z * 2); } }
-        public Vector3 min { get { return center - extents; } }
-        public Vector3 max { get { return center + extents; } }
 
         internal bool containsPoint(Vector2 p) {
             return p.x >= center.x - extents.x && p.x <= center.x + extents.x && p.y >= center.y - extents.y && p.y <= center.y + extents.y;
@@ -190,17 +188,8 @@ namespace UnityEngine {
             return (float)Math.Sqrt(f);
         }
 
-        public static float Max(float a, float b) {
-            return Math.Max(a, b);
-        }
 
-        public static float Min(float a, float b) {
-            return Math.Min(a, b);
-        }
 
-        public static float MoveTowards(float current, float target, float maxDelta) {
-            return Math.Abs(target - current) <= maxDelta ? target : current + Math.Sign(target - current) * maxDelta;
-        }
 
         // The lower limit is tested first, as the engine does.
         public static float Clamp(float value, float min, float max) {

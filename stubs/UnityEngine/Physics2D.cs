@@ -27,18 +27,6 @@ namespace UnityEngine {
             return bounds.containsPoint(point);
         }
 
-        // The axis-aligned box around the given local corners, in world space.
-        internal Bounds boundsOf(params Vector2[] corners) {
-            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-            foreach (Vector2 c in corners) {
-                Vector3 p = transform.TransformPoint(c);
-                minX = Math.Min(minX, p.x);
-                minY = Math.Min(minY, p.y);
-                maxX = Math.Max(maxX, p.x);
-                maxY = Math.Max(maxY, p.y);
-            }
-            return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, transform.position.z), new Vector3(maxX - minX, maxY - minY, 0));
-        }
     }
 
     public class BoxCollider2D : Collider2D {
@@ -47,7 +35,7 @@ namespace UnityEngine {
         public override Bounds bounds {
             get {
                 float hx = size.x / 2, hy = size.y / 2;
-                return boundsOf(new Vector2(offset.x - hx, offset.y - hy), new Vector2(offset.x + hx, offset.y - hy),
+                return transform.boundsOf(new Vector2(offset.x - hx, offset.y - hy), new Vector2(offset.x + hx, offset.y - hy),
                     new Vector2(offset.x - hx, offset.y + hy), new Vector2(offset.x + hx, offset.y + hy));
             }
         }
@@ -86,7 +74,7 @@ namespace UnityEngine {
                 for (int i = 0; i < points.Length; i++) {
                     corners[i] = new Vector2(points[i].x + offset.x, points[i].y + offset.y);
                 }
-                return boundsOf(corners);
+                return transform.boundsOf(corners);
             }
         }
     }
@@ -126,7 +114,6 @@ namespace UnityEngine {
 
     public struct JointTranslationLimits2D {
         public float min { get; set; }
-        public float max { get; set; }
     }
 
     public class Joint2D : Behaviour {

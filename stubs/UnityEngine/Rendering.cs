@@ -77,15 +77,7 @@ namespace UnityEngine {
                     return base.bounds;
                 }
                 float hx = sprite.size.x / 2, hy = sprite.size.y / 2;
-                float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
-                foreach (Vector2 c in new[] { new Vector2(-hx, -hy), new Vector2(hx, -hy), new Vector2(-hx, hy), new Vector2(hx, hy) }) {
-                    Vector3 p = transform.TransformPoint(c);
-                    minX = Math.Min(minX, p.x);
-                    minY = Math.Min(minY, p.y);
-                    maxX = Math.Max(maxX, p.x);
-                    maxY = Math.Max(maxY, p.y);
-                }
-                return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, transform.position.z), new Vector3(maxX - minX, maxY - minY, 0));
+                return transform.boundsOf(new Vector2(-hx, -hy), new Vector2(hx, -hy), new Vector2(-hx, hy), new Vector2(hx, hy));
             }
         }
     }
@@ -111,11 +103,9 @@ namespace UnityEngine {
 
     public class Animator : Behaviour {
         public RuntimeAnimatorController runtimeAnimatorController;
-        public string lastTrigger;
         public int triggerCount;
 
         public void SetTrigger(string name) {
-            lastTrigger = name;
             triggerCount++;
         }
     }

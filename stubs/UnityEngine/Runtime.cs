@@ -370,7 +370,7 @@ namespace UnityEngine {
             for (Type t = from.GetType(); t != typeof(Component) && t != typeof(Behaviour) && t != typeof(MonoBehaviour); t = t.BaseType) {
                 bool engineType = t.Assembly == typeof(Object).Assembly;
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-                    if (f.IsNotSerialized || f.IsInitOnly && !engineType) {
+                    if (f.IsInitOnly && !engineType) {
                         continue;
                     }
                     if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) {

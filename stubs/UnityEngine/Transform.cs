@@ -94,6 +94,19 @@ namespace UnityEngine {
             position = position + rotation * new Vector3(x, y, z);
         }
 
+        // The axis-aligned box around the given local corners, in world space.
+        internal Bounds boundsOf(params Vector2[] corners) {
+            float minX = float.MaxValue, minY = float.MaxValue, maxX = float.MinValue, maxY = float.MinValue;
+            foreach (Vector2 c in corners) {
+                Vector3 p = TransformPoint(c);
+                minX = Math.Min(minX, p.x);
+                minY = Math.Min(minY, p.y);
+                maxX = Math.Max(maxX, p.x);
+                maxY = Math.Max(maxY, p.y);
+            }
+            return new Bounds(new Vector3((minX + maxX) / 2, (minY + maxY) / 2, position.z), new Vector3(maxX - minX, maxY - minY, 0));
+        }
+
         internal void setParent(Transform newParent, bool keepWorld) {
             Vector3 worldPosition = position;
             float worldAngle = angle;
