@@ -115,7 +115,10 @@ public class ObjectiveTests : PlayerTest {
     [Fact]
     public void ExplosionFailsTheLevelAndRestartReloadsIt() {
         Play(20);
-        Run("collide tnt TelescopicCrane 1");
+        Run("frames 30");
+        Vector3 camera = Camera.main.transform.position;
+        Run("collide tnt TelescopicCrane 1", "frames 3");
+        Assert.NotEqual(camera.x + camera.y, Camera.main.transform.position.x + Camera.main.transform.position.y);
         Assert.True(Active("explosion"));
         Assert.True(Playing("levelFailedSound"));
         Assert.Equal(Texts.LEVEL_FAILED, Scene.pauseText.text);
