@@ -38,6 +38,8 @@ namespace UnityEngine {
 
         // A fresh engine: no objects, no scenes, time and input at rest, prefs read from dataPath.
         public static void Reset(string dataPath) {
+            objects.ForEach(o => o.destroyed = true);
+            components.ForEach(c => c.destroyed = true);
             objects.Clear();
             components.Clear();
             coroutines.Clear();
@@ -643,13 +645,10 @@ namespace UnityEngine {
         }
     }
 
+    // Logs go to standard error, apart from what the player prints.
     public static class Debug {
-        public static bool quiet;
-
         public static void Log(object message) {
-            if (!quiet) {
-                Console.Error.WriteLine(message);
-            }
+            Console.Error.WriteLine(message);
         }
     }
 }
