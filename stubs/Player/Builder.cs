@@ -30,10 +30,6 @@ namespace Player {
             return (Component)addComponent.MakeGenericMethod(type).Invoke(g, null);
         }
 
-        public static T Add<T>(GameObject g) where T : Component, new() {
-            return g.AddComponent<T>();
-        }
-
         public static SpriteRenderer Sprite(GameObject g, float width = 1, float height = 1) {
             SpriteRenderer r = g.AddComponent<SpriteRenderer>();
             r.sprite = new Sprite(g.name, width, height);
@@ -136,7 +132,7 @@ namespace Player {
             if (made is Joint2D) {
                 child.AddComponent<Rigidbody2D>();
             }
-            if (made is MonoBehaviour && type.Assembly != typeof(GameObject).Assembly && !(made is TextMeshPro)) {
+            if (made is MonoBehaviour && type.Assembly != typeof(GameObject).Assembly) {
                 Box(child).isTrigger = true;
                 Fill(made, root);
             }

@@ -205,8 +205,6 @@ namespace Player {
                     Fill(fire, root);
                     Fill(fire.fireParticleSystem.gameObject.AddComponent<FireParticle>(), root);
                     Fill(fire.smokeParticleSystem.gameObject.AddComponent<SmokeParticle>(), root);
-                    fire.fireParticleSystem.GetComponent<FireParticle>().partSystem = fire.fireParticleSystem;
-                    fire.smokeParticleSystem.GetComponent<SmokeParticle>().partSystem = fire.smokeParticleSystem;
                     break;
                 case "rotor1":
                     Sprite(root, 2, 0.2f);
