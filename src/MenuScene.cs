@@ -108,7 +108,7 @@ public class MenuScene : BaseScene {
                 case "ru": chooseLanguage(name); break;
             }
         } else if (levelSelectionWindow.gameObject.activeSelf) {
-            if (name == "close") {
+            if (name == "close" && !levelSelectionWindow.popup.activeSelf) {
                 gameManager.playButtonClickSound();
                 levelSelectionWindow.gameObject.SetActive(false);
             }

@@ -9,13 +9,11 @@ public class ProgressClock : MonoBehaviour {
     public float countdownSeconds = 3;
 
     private ObjectivesManager objectivesManager;
-    private GlobalGameAudioManager globalGameAudioManager;
     private float secondsLeft;
     private bool running;
 
     public void passObjectivesManager(ObjectivesManager objectivesManager, GlobalGameAudioManager globalGameAudioManager) {
         this.objectivesManager = objectivesManager;
-        this.globalGameAudioManager = globalGameAudioManager;
     }
 
     public void open() {

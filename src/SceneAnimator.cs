@@ -17,19 +17,18 @@ public class SceneAnimator : MonoBehaviour {
         get { return instance != null && instance.fading; }
     }
 
+    // A request made during a fade replaces it.
     public static void loadLevel(int sceneBuildIndex, float fadeOutSeconds, float fadeInSeconds, Color colour) {
-        if (isFading) {
-            return;
-        }
-
         if (instance == null) {
             GameObject animatorObject = new GameObject("SceneAnimator");
             SpriteRenderer renderer = animatorObject.AddComponent<SpriteRenderer>();
+            renderer.sprite = Resources.Load<Sprite>("gfx/fade");
             instance = animatorObject.AddComponent<SceneAnimator>();
             instance.spriteRenderer = renderer;
             DontDestroyOnLoad(animatorObject);
         }
 
+        instance.StopAllCoroutines();
         instance.fading = true;
         instance.StartCoroutine(instance.fadeAndLoad(sceneBuildIndex, fadeOutSeconds, fadeInSeconds, colour));
     }
@@ -58,7 +57,11 @@ public class SceneAnimator : MonoBehaviour {
         fading = false;
     }
 
+    // Kept in front of the main camera's view, which the sprite covers.
     private void setAlpha(Color colour, float alpha) {
+        if (Camera.main != null) {
+            transform.position = Camera.main.transform.position + new Vector3(0, 0, 1);
+        }
         spriteRenderer.color = new Color(colour.r, colour.g, colour.b, alpha);
     }
 }

@@ -205,9 +205,9 @@ public class LevelTests : PlayerTest {
     }
 
     [Fact]
-    public void ExitLeavesForTheMenu() {
-        Play(1);
-        Run("tap pauseButton", "tap exit", "wait 1.5");
+    public void ExitLeavesForTheMenuEvenDuringTheFadeIn() {
+        Start(0);
+        Run("tap gb", "wait 0.1", "tap world1", "tap level1", "wait 0.8", "tap pauseButton", "tap exit", "wait 1.5");
         Assert.Equal((1, 1f), (Engine.sceneIndex, Time.timeScale));
         Assert.False(admob.Admob.Instance().bannerShown || GameManager.getInstance.gameMode);
         Assert.True(GameManager.getInstance.menuMusic.isPlaying);

@@ -187,7 +187,7 @@ public class ObjectiveTests : PlayerTest {
     [Fact]
     public void BonusLevelsInTheMenu() {
         Start(0);
-        Run("tap gb", "wait 0.1", "tap bonus", "tap bonus1");
+        Run("tap gb", "wait 0.1", "tap bonus", "tap bonus1", "tap close");
         Assert.True(Active("popup"));
         Assert.Equal(Texts.BONUS_LIKE, Text("continueText"));
         Assert.Equal(Texts.BONUS_FOLLOW_INSTAGRAM_INFO, Text("descriptionText"));

@@ -262,6 +262,10 @@ namespace UnityEngine {
         public void StopCoroutine(IEnumerator routine) {
             Engine.StopCoroutine(this, routine);
         }
+
+        public void StopAllCoroutines() {
+            Engine.StopCoroutine(this, null);
+        }
     }
 
     public class YieldInstruction {

@@ -234,9 +234,10 @@ namespace UnityEngine {
             return c;
         }
 
+        // A null routine stops all of the owner's coroutines.
         internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine) {
             foreach (Coroutine c in coroutines) {
-                if (c.owner == owner && ReferenceEquals(c.routine, routine)) {
+                if (c.owner == owner && (routine == null || ReferenceEquals(c.routine, routine))) {
                     c.done = true;
                 }
             }
@@ -549,7 +550,7 @@ namespace UnityEngine {
         public static string persistentDataPath { get { return dataFolder; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
-        public static string identifier { get { return "com.example.constructiongame"; } }
+        public static string identifier { get { return "com.zenmevio.constructioncity2"; } }
 
         // Recorded for the host to print; nothing is opened.
         public static void OpenURL(string url) {
