@@ -22,12 +22,6 @@ public class LevelTests : PlayerTest {
         return Get<GameScene>("gameScene");
     }
 
-    private void Run(params string[] commands) {
-        foreach (string c in commands) {
-            Assert.Equal("", host.Run(c));
-        }
-    }
-
     private static IEnumerable<T> All<T>(Transform t) {
         return Engine.ComponentsOf(t.gameObject).OfType<T>().Concat(t.Cast<Transform>().SelectMany(All<T>));
     }

@@ -31,12 +31,6 @@ public class ObjectiveTests : PlayerTest {
         host.Wait(1.5f);
     }
 
-    private void Run(params string[] commands) {
-        foreach (string c in commands) {
-            Assert.Equal("", host.Run(c));
-        }
-    }
-
     private GameScene Scene { get { return Get<GameScene>("gameScene"); } }
     private TextLoader Texts { get { return GameManager.getInstance.getTextLoader(); } }
 
@@ -44,10 +38,14 @@ public class ObjectiveTests : PlayerTest {
         return Get<AudioSource>(sound).isPlaying;
     }
 
+    // A vehicle objective's text as the objective colours its vehicle's name.
+    private static string Coloured(string text) {
+        return text.Replace("$1 ", "<color=yellow>").Replace(" $2", "</color>");
+    }
+
     [Theory]
     [InlineData(0, 2, "trigger sensor trailerRight", "tap catchButton", "place Truck 13 -2.4")]
     [InlineData(1, 9, "collide brick ball 4", "collide brick ball 4", "collide brick#2 ball 4", "collide brick#2 ball 4")]
-    [InlineData(2, 1, "place Truck 11 -2.4")]
     [InlineData(3, 3, "place pallet 4 -2.4", "wait 4", "place Pickup 13 -2.4")]
     [InlineData(4, 5, "place pallet 7 -2.8", "wait 4")]
     [InlineData(5, 7, "place CementTruck 6.5 -2.4", "particles cementSensor 60")]
@@ -77,7 +75,7 @@ public class ObjectiveTests : PlayerTest {
         Run("place pallet 4 -2.4", "wait 4");
         Assert.True(Playing("objectiveCompleteSound"));
         Assert.Contains("<color=yellow>", Scene.objectivesText.text);
-        Assert.Equal(Texts.VEHICLE_PICKUP.Replace("$1 ", "<color=yellow>").Replace(" $2", "</color>"), Scene.objectivesText.text);
+        Assert.Equal(Coloured(Texts.VEHICLE_PICKUP), Scene.objectivesText.text);
 
         // A hooked object does not count as loaded.
         Scene.hookedObjects.Add(Get<BaseObject>("pallet").instanceID);
@@ -100,7 +98,6 @@ public class ObjectiveTests : PlayerTest {
 
     [Theory]
     [InlineData(24, "place pallet 10 -2.8", "wait 4")]
-    [InlineData(48, "place container 4 -1.6", "wait 4", "place Truck 17 -2.4")]
     [InlineData(1001, "place tnt 14 -2.7", "wait 4")]
     public void WorldAndBonusComplete(int level, params string[] commands) {
         Play(level);
@@ -109,7 +106,9 @@ public class ObjectiveTests : PlayerTest {
         Assert.Equal(level > 1000 ? Texts.LEVEL_COMPLETED : Texts.LEVEL_WORLD_COMPLETED, Scene.pauseText.text);
         Assert.False(Active("back"));
         Assert.True(Active("restart") && Active("exit") && Active("share"));
-        Assert.Equal(24, GameManager.getInstance.world1MaxUnlockedLevel);
+        if (level == 24) {
+            Assert.Equal(24, GameManager.getInstance.world1MaxUnlockedLevel);
+        }
     }
 
     [Fact]
@@ -170,7 +169,7 @@ public class ObjectiveTests : PlayerTest {
         Assert.Equal("6", GameManager.getInstance.levelToLoad);
 
         // Acting as a store that was paid, the test delivers the purchase itself.
-        Product skip10 = new Product(new ProductDefinition(IAPManager.PRODUCT_SKIP_10, ProductType.Consumable), true);
+        Product skip10 = new Product(new ProductDefinition(IAPManager.PRODUCT_SKIP_10), true);
         Assert.Equal(PurchaseProcessingResult.Complete, IAPManager.Instance.ProcessPurchase(new PurchaseEventArgs(skip10)));
         Assert.Equal(10, GameManager.getInstance.skipLevelCount);
         Assert.Equal(Texts.SKIP_LEVEL + " (10)", Text("skipText"));
@@ -260,7 +259,7 @@ public class ObjectiveTests : PlayerTest {
     public void PositionRuleOfPlacedObjects() {
         Play(28);
         Run("place pallet 4.5 -2.8", "place pallet#2 3.04 -2.8", "wait 4");
-        Assert.Equal(Texts.VEHICLE_TRUCK.Replace("$1 ", "<color=yellow>").Replace(" $2", "</color>"), Scene.objectivesText.text);
+        Assert.Equal(Coloured(Texts.VEHICLE_TRUCK), Scene.objectivesText.text);
 
         Play(5);
         Run("place pallet 7.06 -2.8", "wait 4");

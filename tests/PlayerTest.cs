@@ -21,6 +21,13 @@ public abstract class PlayerTest : IDisposable {
         return host;
     }
 
+    // Player commands, each of which must answer nothing.
+    protected void Run(params string[] commands) {
+        foreach (string c in commands) {
+            Assert.Equal("", host.Run(c));
+        }
+    }
+
     protected GameObject Find(string name) {
         return host.Find(name);
     }

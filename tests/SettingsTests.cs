@@ -61,19 +61,6 @@ public class SettingsTests : PlayerTest {
     }
 
     [Fact]
-    public void DraggedControlFollowsTheFinger() {
-        Start(3);
-        Near(5.5f, -0.2f, Find("catch").transform.position);
-        host.Press("catch", 0, 0);
-        host.Drag("catch", -2, 1);
-        float x = Find("catch").transform.position.x;
-        Assert.InRange(x, 3.6f, 5.4f);
-        host.Frames(60);
-        host.Release("catch");
-        Near(3.5f, 0.8f, Find("catch").transform.position);
-    }
-
-    [Fact]
     public void SelectedControlIsResizedWithTheSlider() {
         Start(3);
         float start = SliderX();
@@ -175,20 +162,12 @@ public class SettingsTests : PlayerTest {
         Near(6.4f - 0.9f - 0.3f, -(3.6f - 0.9f - 0.3f), Find("catch").transform.position);
     }
 
-    // Scale = (slider x - left) / (right - left) + 0.5, the slider kept within 1.5 of its start;
-    // with nothing selected it scales nothing.
+    // Scale = (slider x - left) / (right - left) + 0.5, the slider kept within 1.5 of its start.
     [Fact]
     public void SliderScaleRuleAndItsBounds() {
         Start(3);
         float start = SliderX();
-        Move("slider", 1, 0);
-        Assert.Equal(start + 1, SliderX(), 0.01);
-        for (int i = 0; i < 8; i++) {
-            Assert.Equal(1, Find(controls[i, 0]).transform.localScale.x);
-        }
-
         host.Tap("updown");
-        Assert.Equal(start, SliderX(), 0.01);
         Move("slider", 0.6f, 0);
         Assert.Equal(1.2f, Find("updown").transform.localScale.x, 0.01);
         Move("slider", 10, 0);

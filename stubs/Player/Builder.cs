@@ -133,7 +133,7 @@ namespace Player {
                 child.AddComponent<Rigidbody2D>();
             }
             if (made is MonoBehaviour && type.Assembly != typeof(GameObject).Assembly) {
-                Box(child).isTrigger = true;
+                Box(child);
                 Fill(made, root);
             }
             return made;

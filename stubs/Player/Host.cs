@@ -232,8 +232,8 @@ namespace Player {
                 foreach (string url in Engine.openedUrls) {
                     s.Append(", opened " + url);
                 }
-                if (Facebook.Unity.FB.sharedLink != null) {
-                    s.Append(", shared " + Facebook.Unity.FB.sharedLink);
+                if (Facebook.Unity.FB.shares > 0) {
+                    s.Append(", shared " + Facebook.Unity.FB.shares + " " + Facebook.Unity.FB.sharedLink);
                 }
                 foreach (string product in UnityPurchasing.declined) {
                     s.Append(", store declined " + product);
@@ -281,6 +281,9 @@ namespace Player {
                     return w.motor.motorSpeed != 0 ? " motor " + fmt(w.motor.motorSpeed) : "";
                 case SliderJoint2D j:
                     return j.motor.motorSpeed != 0 ? " motor " + fmt(j.motor.motorSpeed) : "";
+                case Rigidbody2D b:
+                    return (b.velocity.x != 0 || b.velocity.y != 0 ? " velocity (" + fmt(b.velocity.x) + ", " + fmt(b.velocity.y) + ")" : "")
+                        + (b.gravityScale != 1 ? " gravity scale " + fmt(b.gravityScale) : "");
                 case DistanceJoint2D d:
                     return " rope " + fmt(d.distance);
                 case ParticleSystem ps:

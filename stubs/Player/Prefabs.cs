@@ -170,12 +170,12 @@ namespace Player {
                 case "cement":
                     Sprite(root, 2, 0.5f);
                     CementSensor cement = Make("cementSensor", root.transform).AddComponent<CementSensor>();
-                    Box(cement.gameObject, 2, 0.5f).isTrigger = true;
+                    Box(cement.gameObject, 2, 0.5f);
                     cement.parentTransform = root.transform;
                     break;
                 case "hole":
                     Sprite(root);
-                    Box(root).isTrigger = true;
+                    Box(root);
                     Fill(root.AddComponent<HoleFillSensor>(), root);
                     break;
                 case "platformHorizontal":
@@ -200,7 +200,7 @@ namespace Player {
                 case "fire":
                     GameObject sensor = Make("fireSensor", root.transform);
                     sensor.tag = "fire";
-                    Box(sensor, 1, 1.5f).isTrigger = true;
+                    Box(sensor, 1, 1.5f);
                     FireSensor fire = sensor.AddComponent<FireSensor>();
                     Fill(fire, root);
                     Fill(fire.fireParticleSystem.gameObject.AddComponent<FireParticle>(), root);

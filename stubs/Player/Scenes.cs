@@ -133,32 +133,8 @@ namespace Player {
             Camera camera = common(true);
             Transform cameraTransform = camera.transform;
             GameObject gui = Make("guiLayer", cameraTransform, 0, 0, 9);
-
-            GameObject padBase = Make("padbase", gui.transform, 0, -2.2f);
-            Sprite(padBase, 2, 2);
-            padBase.AddComponent<CircleCollider2D>().radius = 1;
-            GameObject padStick = Make("padStick", padBase.transform);
-            Sprite(padStick, 0.8f, 0.8f);
-
-            GameObject leftRight = Make("leftRightController", gui.transform, 0, -2.8f);
-            Box(leftRight, 2.4f, 1);
-            GameObject left = Make("leftButton", leftRight.transform, -0.6f, 0);
-            Sprite(left);
-            GameObject right = Make("rightButton", leftRight.transform, 0.6f, 0);
-            Sprite(right);
-
-            GameObject upDown = Make("upDownController", gui.transform, 0, -0.8f);
-            Box(upDown, 1, 2);
-            GameObject up = Make("upButton", upDown.transform, 0, 0.5f);
-            Sprite(up);
-            GameObject down = Make("downButton", upDown.transform, 0, -0.5f);
-            Sprite(down);
-
-            GameObject catchButton = Button("catchButton", gui.transform, 0, -0.2f, 1.2f, 1.2f);
-            GameObject pauseButton = Button("pauseButton", gui.transform, 0, 3.1f, 0.8f, 0.8f);
-            GameObject helpButton = Button("helpButton", gui.transform, 0, 3.1f, 0.8f, 0.8f);
-            GameObject switchButton = Button("switchButton", gui.transform, 0, 3.1f, 0.8f, 0.8f);
-            GameObject destroyButton = Button("destroyButton", gui.transform, 0, 3.1f, 0.8f, 0.8f);
+            GameObject[] controls = controlLayout(gui.transform, "padbase", "padStick", "leftRightController", "leftButton", "rightButton",
+                "upDownController", "upButton", "downButton", "catchButton", "pauseButton", "helpButton", "switchButton", "destroyButton");
 
             GameObject menu = Make("menuWindow", null, 0, 0, -2);
             Sprite(menu, 8, 5);
@@ -221,19 +197,19 @@ namespace Player {
             scene.countdownText = countdownText;
             scene.parallaxBackground = parallax;
             scene.background = parallax;
-            scene.leftRightContainer = leftRight;
-            scene.leftButton = left;
-            scene.rightButton = right;
-            scene.upDownContainer = upDown;
-            scene.upButton = up;
-            scene.downButton = down;
-            scene.padBase = padBase;
-            scene.padStick = padStick;
-            scene.switchButton = switchButton;
-            scene.catchButton = catchButton;
-            scene.destroyButton = destroyButton;
-            scene.helpButton = helpButton;
-            scene.pauseButton = pauseButton;
+            scene.padBase = controls[0];
+            scene.padStick = controls[1];
+            scene.leftRightContainer = controls[2];
+            scene.leftButton = controls[3];
+            scene.rightButton = controls[4];
+            scene.upDownContainer = controls[5];
+            scene.upButton = controls[6];
+            scene.downButton = controls[7];
+            scene.catchButton = controls[8];
+            scene.pauseButton = controls[9];
+            scene.helpButton = controls[10];
+            scene.switchButton = controls[11];
+            scene.destroyButton = controls[12];
             scene.menuWindow = menu;
             scene.guiLayer = gui;
             scene.globalGameAudioManager = audio;
@@ -241,7 +217,7 @@ namespace Player {
             scene.catchNotPressed = new Sprite("catchNotPressed", 1.2f, 1.2f);
             scene.catchPressed = new Sprite("catchPressed", 1.2f, 1.2f);
             scene.statusSprite = new Sprite("status", 1, 1);
-            scene.catchSpriteRenderer = catchButton.GetComponent<SpriteRenderer>();
+            scene.catchSpriteRenderer = controls[8].GetComponent<SpriteRenderer>();
             scene.tipWindow = tipWindow;
             scene.objectivesWindow = objectivesWindow;
             scene.targetSensor = sensor.AddComponent<VehicleTargetSensor>();
@@ -253,42 +229,33 @@ namespace Player {
         private static void settings() {
             common(false);
             Box(Make("background", null, 0, 0, 1), 12.8f, 7.2f);
-
-            GameObject digital = Make("digital", null, 0, -2.2f);
-            SpriteRenderer padRenderer = Sprite(digital, 2, 2);
-            digital.AddComponent<CircleCollider2D>().radius = 1;
-            GameObject stick = Make("stick", digital.transform);
-            SpriteRenderer stickRenderer = Sprite(stick, 0.8f, 0.8f);
-
-            GameObject leftRight = Make("leftright", null, 0, -2.8f);
-            Box(leftRight, 2.4f, 1);
-            GameObject upDown = Make("updown", null, 0, -0.8f);
-            Box(upDown, 1, 2);
+            GameObject[] controls = controlLayout(null, "digital", "stick", "leftright", "left", "right",
+                "updown", "up", "down", "catch", "pause", "help", "switch", "destroy");
             GameObject sliderBar = Make("sliderBar", null, 0, 1.5f);
             Sprite(sliderBar, 3.6f, 0.3f);
 
             SettingsScene scene = Make("settingsScene").AddComponent<SettingsScene>();
             scene.text = Text("settingsText", null, 0, 2.4f);
-            scene.padBase = digital;
-            scene.padRenderer = padRenderer;
-            scene.stickRenderer = stickRenderer;
-            scene.stickCollider = stick.AddComponent<CircleCollider2D>();
-            scene.leftRightContainer = leftRight;
-            scene.leftRenderer = Sprite(Make("left", leftRight.transform, -0.6f, 0));
-            scene.rightRenderer = Sprite(Make("right", leftRight.transform, 0.6f, 0));
-            scene.upDownContainer = upDown;
-            scene.upRenderer = Sprite(Make("up", upDown.transform, 0, 0.5f));
-            scene.downRenderer = Sprite(Make("down", upDown.transform, 0, -0.5f));
-            scene.catchButton = Button("catch", null, 0, -0.2f, 1.2f, 1.2f);
-            scene.catchRenderer = scene.catchButton.GetComponent<SpriteRenderer>();
-            scene.pauseButton = Button("pause", null, 0, 3.1f, 0.8f, 0.8f);
-            scene.pauseRenderer = scene.pauseButton.GetComponent<SpriteRenderer>();
-            scene.helpButton = Button("help", null, 0, 3.1f, 0.8f, 0.8f);
-            scene.helpRenderer = scene.helpButton.GetComponent<SpriteRenderer>();
-            scene.switchButton = Button("switch", null, 0, 3.1f, 0.8f, 0.8f);
-            scene.switchRenderer = scene.switchButton.GetComponent<SpriteRenderer>();
-            scene.destroyButton = Button("destroy", null, 0, 3.1f, 0.8f, 0.8f);
-            scene.destroyRenderer = scene.destroyButton.GetComponent<SpriteRenderer>();
+            scene.padBase = controls[0];
+            scene.padRenderer = controls[0].GetComponent<SpriteRenderer>();
+            scene.stickRenderer = controls[1].GetComponent<SpriteRenderer>();
+            scene.stickCollider = controls[1].AddComponent<CircleCollider2D>();
+            scene.leftRightContainer = controls[2];
+            scene.leftRenderer = controls[3].GetComponent<SpriteRenderer>();
+            scene.rightRenderer = controls[4].GetComponent<SpriteRenderer>();
+            scene.upDownContainer = controls[5];
+            scene.upRenderer = controls[6].GetComponent<SpriteRenderer>();
+            scene.downRenderer = controls[7].GetComponent<SpriteRenderer>();
+            scene.catchButton = controls[8];
+            scene.catchRenderer = controls[8].GetComponent<SpriteRenderer>();
+            scene.pauseButton = controls[9];
+            scene.pauseRenderer = controls[9].GetComponent<SpriteRenderer>();
+            scene.helpButton = controls[10];
+            scene.helpRenderer = controls[10].GetComponent<SpriteRenderer>();
+            scene.switchButton = controls[11];
+            scene.switchRenderer = controls[11].GetComponent<SpriteRenderer>();
+            scene.destroyButton = controls[12];
+            scene.destroyRenderer = controls[12].GetComponent<SpriteRenderer>();
             scene.sliderBar = sliderBar;
             scene.slider = Button("slider", sliderBar.transform, 0, 0, 0.4f, 0.6f);
             scene.defaultButtonAnimator = Button("revert", null, -1.6f, 0.2f, 1.4f, 0.8f).AddComponent<Animator>();
@@ -299,6 +266,32 @@ namespace Player {
             scene.popup = popup.AddComponent<Popup>();
             scene.popup.fadeAnimator = popup.AddComponent<Animator>();
             scene.popup.text = Text("popupText", popup.transform);
+        }
+
+        // The controls as the level and the settings screen both lay them out, under the names given
+        // in this order: pad, stick, left-right, left, right, up-down, up, down, catch, pause, help,
+        // switch, destroy.
+        private static GameObject[] controlLayout(Transform parent, params string[] names) {
+            GameObject pad = Make(names[0], parent, 0, -2.2f);
+            Sprite(pad, 2, 2);
+            pad.AddComponent<CircleCollider2D>().radius = 1;
+            GameObject stick = Make(names[1], pad.transform);
+            Sprite(stick, 0.8f, 0.8f);
+            GameObject leftRight = Make(names[2], parent, 0, -2.8f);
+            Box(leftRight, 2.4f, 1);
+            GameObject upDown = Make(names[5], parent, 0, -0.8f);
+            Box(upDown, 1, 2);
+            GameObject[] controls = {
+                pad, stick, leftRight, Make(names[3], leftRight.transform, -0.6f, 0), Make(names[4], leftRight.transform, 0.6f, 0),
+                upDown, Make(names[6], upDown.transform, 0, 0.5f), Make(names[7], upDown.transform, 0, -0.5f),
+                Button(names[8], parent, 0, -0.2f, 1.2f, 1.2f), Button(names[9], parent, 0, 3.1f, 0.8f, 0.8f),
+                Button(names[10], parent, 0, 3.1f, 0.8f, 0.8f), Button(names[11], parent, 0, 3.1f, 0.8f, 0.8f),
+                Button(names[12], parent, 0, 3.1f, 0.8f, 0.8f)
+            };
+            foreach (int i in new[] { 3, 4, 6, 7 }) {
+                Sprite(controls[i]);
+            }
+            return controls;
         }
 
         private static void editor() {

@@ -1,6 +1,7 @@
 /*
  * Stand-in for the Facebook SDK: Init answers at once, ActivateApp does nothing, and ShareLink
- * posts nothing: it keeps the link for the host to print and answers with a cancelled result.
+ * posts nothing: it counts the shares and keeps the last link for the host to print, and answers
+ * with a cancelled result.
  */
 using System;
 
@@ -24,10 +25,12 @@ namespace Facebook.Unity {
     public static class FB {
         public static bool IsInitialized { get; private set; }
         public static Uri sharedLink;
+        public static int shares;
 
         internal static void reset() {
             IsInitialized = false;
             sharedLink = null;
+            shares = 0;
         }
 
         public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null, string authResponse = null) {
@@ -42,6 +45,7 @@ namespace Facebook.Unity {
 
         public static void ShareLink(Uri contentURL = null, string contentTitle = "", string contentDescription = "", Uri photoURL = null, FacebookDelegate<IShareResult> callback = null) {
             sharedLink = contentURL;
+            shares++;
             if (callback != null) {
                 callback(new CancelledShare());
             }

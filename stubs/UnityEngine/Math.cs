@@ -93,8 +93,6 @@ namespace UnityEngine {
     }
 
     public struct Quaternion {
-        public float x;
-        public float y;
         public float z;
         public float w;
 
@@ -187,9 +185,6 @@ namespace UnityEngine {
         public static float Sqrt(float f) {
             return (float)Math.Sqrt(f);
         }
-
-
-
 
         // The lower limit is tested first, as the engine does.
         public static float Clamp(float value, float min, float max) {

@@ -47,21 +47,18 @@ namespace UnityEngine {
             return name;
         }
 
+        // The game copies GameObjects only.
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            GameObject copy = Engine.Clone(gameObjectOf(original));
+            GameObject copy = Engine.Clone((GameObject)original);
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.AwakeNew(copy);
-            return original is Component ? copy.GetComponent(original.GetType()) : copy;
+            return copy;
         }
 
         public static T Instantiate<T>(T original) where T : Object {
-            GameObject source = gameObjectOf(original);
-            GameObject copy = Engine.Clone(source);
-            copy.transform.position = source.transform.position;
-            copy.transform.rotation = source.transform.rotation;
-            Engine.AwakeNew(copy);
-            return original is Component ? (T)(object)copy.GetComponent(original.GetType()) : (T)(object)copy;
+            Transform source = ((GameObject)(Object)original).transform;
+            return (T)Instantiate(original, source.position, source.rotation);
         }
 
         public static void Destroy(Object obj) {

@@ -10,7 +10,6 @@ namespace UnityEngine {
 
     public class Collider2D : Behaviour {
         public Vector2 offset;
-        public bool isTrigger;
 
         public virtual Bounds bounds { get { return new Bounds(transform.TransformPoint(offset), Vector3.zero); } }
 
@@ -128,7 +127,6 @@ namespace UnityEngine {
 
     public class HingeJoint2D : AnchoredJoint2D {
         public JointMotor2D motor;
-        public bool useMotor;
         public bool useLimits;
     }
 
@@ -139,7 +137,6 @@ namespace UnityEngine {
 
     public class SliderJoint2D : AnchoredJoint2D {
         public JointMotor2D motor;
-        public bool useMotor;
         public JointTranslationLimits2D limits;
 
         public float jointTranslation { get { return 0; } }

@@ -63,14 +63,12 @@ namespace UnityEngine.Purchasing {
     }
 
     public class ProductDefinition {
-        public ProductDefinition(string id, ProductType type) {
+        public ProductDefinition(string id) {
             this.id = id;
-            this.type = type;
         }
 
         public string id { get; }
         public string storeSpecificId { get { return id; } }
-        public ProductType type { get; }
     }
 
     public class Product {
@@ -117,7 +115,7 @@ namespace UnityEngine.Purchasing {
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type) {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }

@@ -33,7 +33,7 @@ namespace UnityEngine {
         public static readonly List<string> errors = new List<string>();
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested;
-        public static int frameCount;
+        private static int frameCount;
         public static int sceneIndex = -1;
 
         // A fresh engine: no objects, no scenes, time and input at rest, prefs read from dataPath.
@@ -222,7 +222,7 @@ namespace UnityEngine {
             }
         }
 
-        public static void LogException(Exception e) {
+        private static void LogException(Exception e) {
             errors.Add(e.ToString());
             Console.Error.WriteLine(e);
         }
@@ -433,8 +433,7 @@ namespace UnityEngine {
         Began,
         Moved,
         Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch {
@@ -444,7 +443,6 @@ namespace UnityEngine {
     }
 
     public enum KeyCode {
-        None,
         Escape
     }
 
@@ -480,23 +478,27 @@ namespace UnityEngine {
         }
 
         public static void TouchMove(int fingerId, Vector2 position) {
-            int i = fingers.FindIndex(f => f.fingerId == fingerId);
-            if (i >= 0) {
-                Touch t = fingers[i];
+            changeFinger(fingerId, t => {
                 t.position = position;
                 if (t.phase != TouchPhase.Began) {
                     t.phase = TouchPhase.Moved;
                 }
-                fingers[i] = t;
-            }
+                return t;
+            });
         }
 
         public static void TouchUp(int fingerId) {
+            changeFinger(fingerId, t => {
+                t.phase = TouchPhase.Ended;
+                return t;
+            });
+        }
+
+        // Rewrites the touch of a finger that is down.
+        private static void changeFinger(int fingerId, Func<Touch, Touch> change) {
             int i = fingers.FindIndex(f => f.fingerId == fingerId);
             if (i >= 0) {
-                Touch t = fingers[i];
-                t.phase = TouchPhase.Ended;
-                fingers[i] = t;
+                fingers[i] = change(fingers[i]);
             }
         }
 
@@ -540,7 +542,6 @@ namespace UnityEngine {
     public enum RuntimePlatform {
         OSXPlayer,
         IPhonePlayer,
-        Android,
         LinuxPlayer
     }
 

@@ -7,9 +7,7 @@ using UnityEngine;
 namespace TMPro {
 
     public enum FontStyles {
-        Normal = 0,
-        Bold = 1,
-        Italic = 2
+        Bold = 1
     }
 
     public class TextMeshProFont : Object {

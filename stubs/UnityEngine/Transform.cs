@@ -59,8 +59,6 @@ namespace UnityEngine {
             set { setParent(value, true); }
         }
 
-        public int childCount { get { return children.Count; } }
-
         public Transform GetChild(int index) {
             return children[index];
         }
