@@ -33,6 +33,8 @@ namespace UnityEngine {
         public static readonly List<string> errors = new List<string>();
         public static readonly List<string> openedUrls = new List<string>();
         public static bool quitRequested;
+        // Set by a host that runs as the Unity editor; the player keeps it false.
+        public static bool runsAsEditor;
         private static int frameCount;
         public static int sceneIndex = -1;
 
@@ -50,6 +52,7 @@ namespace UnityEngine {
             pendingScene = -1;
             sceneIndex = -1;
             quitRequested = false;
+            runsAsEditor = false;
             frameCount = 0;
             assets = null;
             buildingPrefab = false;
@@ -550,7 +553,7 @@ namespace UnityEngine {
 
         public static string persistentDataPath { get { return dataFolder; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
+        public static bool isEditor { get { return Engine.runsAsEditor; } }
         public static string identifier { get { return "com.zenmevio.constructioncity2"; } }
 
         // Recorded for the host to print; nothing is opened.
