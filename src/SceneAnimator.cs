@@ -59,8 +59,9 @@ public class SceneAnimator : MonoBehaviour {
 
     // Kept in front of the main camera's view, which the sprite covers.
     private void setAlpha(Color colour, float alpha) {
-        if (Camera.main != null) {
-            transform.position = Camera.main.transform.position + new Vector3(0, 0, 1);
+        Camera camera = Camera.main;
+        if (camera != null) {
+            transform.position = camera.transform.position + new Vector3(0, 0, 1);
         }
         spriteRenderer.color = new Color(colour.r, colour.g, colour.b, alpha);
     }

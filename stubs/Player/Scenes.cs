@@ -281,17 +281,14 @@ namespace Player {
             Box(leftRight, 2.4f, 1);
             GameObject upDown = Make(names[5], parent, 0, -0.8f);
             Box(upDown, 1, 2);
-            GameObject[] controls = {
-                pad, stick, leftRight, Make(names[3], leftRight.transform, -0.6f, 0), Make(names[4], leftRight.transform, 0.6f, 0),
-                upDown, Make(names[6], upDown.transform, 0, 0.5f), Make(names[7], upDown.transform, 0, -0.5f),
+            return new[] {
+                pad, stick, leftRight, Sprite(Make(names[3], leftRight.transform, -0.6f, 0)).gameObject,
+                Sprite(Make(names[4], leftRight.transform, 0.6f, 0)).gameObject,
+                upDown, Sprite(Make(names[6], upDown.transform, 0, 0.5f)).gameObject, Sprite(Make(names[7], upDown.transform, 0, -0.5f)).gameObject,
                 Button(names[8], parent, 0, -0.2f, 1.2f, 1.2f), Button(names[9], parent, 0, 3.1f, 0.8f, 0.8f),
                 Button(names[10], parent, 0, 3.1f, 0.8f, 0.8f), Button(names[11], parent, 0, 3.1f, 0.8f, 0.8f),
                 Button(names[12], parent, 0, 3.1f, 0.8f, 0.8f)
             };
-            foreach (int i in new[] { 3, 4, 6, 7 }) {
-                Sprite(controls[i]);
-            }
-            return controls;
         }
 
         private static void editor() {
