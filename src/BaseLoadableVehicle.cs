@@ -8,6 +8,7 @@ public abstract class BaseLoadableVehicle : BaseWheeledVehicle {
 
 	private bool runLoopingAnimation;
 	private bool animationFinished;
+	private Coroutine loopingCoroutine;
 	private Color animationColor = new Color(0.667f, 0.667f, 0.667f);
 
     private void Update()
@@ -21,13 +22,13 @@ public abstract class BaseLoadableVehicle : BaseWheeledVehicle {
 	public void startLoopingAnimation()
 	{
 		runLoopingAnimation = true;
-		StartCoroutine(loopingAnimation());
+		loopingCoroutine = StartCoroutine(loopingAnimation());
 	}
 
 	public void stopLoopingAnimation()
 	{
 		runLoopingAnimation = false;
-		StopCoroutine(loopingAnimation());
+		StopCoroutine(loopingCoroutine);
 		loadablePartRenderer.color = Color.white;
 	}
 
@@ -35,7 +36,7 @@ public abstract class BaseLoadableVehicle : BaseWheeledVehicle {
 	{
 		if (runLoopingAnimation && animationFinished)
 		{
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 

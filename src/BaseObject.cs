@@ -40,6 +40,7 @@ public class BaseObject : MonoBehaviour, IGameObject {
 	///
 	private bool 					runLoopingAnimation = false;
 	private bool 					animationFinished = false;
+	private Coroutine 				loopingCoroutine;
 	
 	private Color 					animationColor = new Color(0.667f, 0.667f, 0.667f);
 
@@ -69,7 +70,7 @@ public class BaseObject : MonoBehaviour, IGameObject {
 		if (!runLoopingAnimation) {
 
 			runLoopingAnimation = true;
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 
@@ -78,7 +79,7 @@ public class BaseObject : MonoBehaviour, IGameObject {
 		if (runLoopingAnimation) {
 
 			runLoopingAnimation = false;
-			StopCoroutine(loopingAnimation());
+			StopCoroutine(loopingCoroutine);
 
 			spriteRenderer.color = Color.white;
 		}
@@ -105,7 +106,7 @@ public class BaseObject : MonoBehaviour, IGameObject {
 	private void				runAnimation() {
 
 		if (runLoopingAnimation && animationFinished) {
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 

@@ -75,6 +75,12 @@ public class BasePositionedObject : MonoBehaviour, IGameObject {
 		}
 	}
 
+	private void 						OnDestroy() {
+
+		Destroy(ghost);
+		Destroy(status);
+	}
+
 	private void 						createGhost() {
 
 		//create status

@@ -62,9 +62,9 @@ public abstract class BaseWheeledVehicle : BaseVehicle {
 			}
 		} else {
 			if (currentSpeed > 0) {
-				currentSpeed -= acceleration * Time.deltaTime;
+				currentSpeed = Mathf.Max(currentSpeed - acceleration * Time.deltaTime, 0);
 			} else {
-				currentSpeed += acceleration * Time.deltaTime;
+				currentSpeed = Mathf.Min(currentSpeed + acceleration * Time.deltaTime, 0);
 			}
 		}
 		onReverse (direction, accelerationDirection);

@@ -76,9 +76,9 @@ public class Boat : BaseVehicle {
 			}
 		} else {
 			if (currentSpeed > 0) {
-				currentSpeed -= acceleration * Time.deltaTime;
+				currentSpeed = Mathf.Max(currentSpeed - acceleration * Time.deltaTime, 0);
 			} else {
-				currentSpeed += acceleration * Time.deltaTime;
+				currentSpeed = Mathf.Min(currentSpeed + acceleration * Time.deltaTime, 0);
 			}
 		}
 

@@ -19,6 +19,7 @@ public class Brick : MonoBehaviour {
 	///
 	private bool 				runLoopingAnimation = false;
 	private bool 				animationFinished = false;
+	private Coroutine 			loopingCoroutine;
 	
 	private Color 				animationColor = new Color(0.667f, 0.667f, 0.667f);
 
@@ -100,13 +101,13 @@ public class Brick : MonoBehaviour {
 	public void 				startLoopingAnimation() {
 
 		runLoopingAnimation = true;
-		StartCoroutine(loopingAnimation());
+		loopingCoroutine = StartCoroutine(loopingAnimation());
 	}
 
 	public void 				stopLoopingAnimation() {
 
 		runLoopingAnimation = false;
-		StopCoroutine(loopingAnimation());
+		StopCoroutine(loopingCoroutine);
 
 		spriteRenderer.color = Color.white;
 	}
@@ -141,7 +142,7 @@ public class Brick : MonoBehaviour {
 	private void				runAnimation() {
 
 		if (runLoopingAnimation && animationFinished) {
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 

@@ -66,7 +66,7 @@ public class Bridge : MonoBehaviour {
 		{
 			if (Mathf.Abs(destination.y - transform.position.y) <= 0.05f)
 			{
-				if (Mathf.Abs(transform.rotation.z) <= 5.0f)
+				if (Mathf.Abs(Mathf.DeltaAngle(transform.eulerAngles.z, 0.0f)) <= 5.0f)
 				{
 					return true;
 				}

@@ -20,7 +20,7 @@ public abstract class DamageableObject : BaseObject {
 			audioSource.mute = true;
 		}
 		gameScene = GameReferencesManager.getInstance.getGameScene();
-		reductionPercentage = 0.005f / (health / 100);
+		reductionPercentage = 0.005f / (health / 100f);
 	}
 
 	public override void onUpdate()

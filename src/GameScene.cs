@@ -10,6 +10,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Facebook.Unity;
 using TMPro;
 using UnityEngine;
@@ -461,7 +462,7 @@ public class GameScene : BaseScene {
 
                 // Finger id -1 marks a free controller. Only the first controller found holding
                 // this finger is released, in the order of this chain.
-                if (input.phase == TouchPhase.Ended) {
+                if (input.phase == TouchPhase.Ended || input.phase == TouchPhase.Canceled) {
 
                     if (switchController.getFingerID() == input.fingerId) {
                         switchController.setFingerID(-1);
@@ -1365,11 +1366,11 @@ public class GameScene : BaseScene {
     }
 
     /// <summary>
-    /// The attribute text must parse as a number under the current culture; a missing attribute or
-    /// text that will not parse throws while the level loads.
+    /// The attribute text must parse as a number with a decimal point, whatever the device's
+    /// culture; a missing attribute or text that will not parse throws while the level loads.
     /// </summary>
     private float getFloat(XmlNode value, int pos) {
 
-        return float.Parse(value.Attributes[pos].InnerText);
+        return float.Parse(value.Attributes[pos].InnerText, CultureInfo.InvariantCulture);
     }
 }

@@ -13,6 +13,7 @@ public class HoleFillSensor : MonoBehaviour {
 	private GameScene gameScene;
 	private bool runLoopingAnimation;
 	private bool animationFinished;
+	private Coroutine loopingCoroutine;
 
 	private void Awake()
 	{
@@ -31,13 +32,13 @@ public class HoleFillSensor : MonoBehaviour {
 	private void startLoopingAnimation()
 	{
 		runLoopingAnimation = true;
-		StartCoroutine(loopingAnimation());
+		loopingCoroutine = StartCoroutine(loopingAnimation());
 	}
 
 	private void stopLoopingAnimation()
 	{
 		runLoopingAnimation = false;
-		StopCoroutine(loopingAnimation());
+		StopCoroutine(loopingCoroutine);
 		spriteRenderer.color = Color.white;
 	}
 
@@ -45,7 +46,7 @@ public class HoleFillSensor : MonoBehaviour {
 	{
 		if (runLoopingAnimation && animationFinished)
 		{
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 

@@ -85,6 +85,7 @@ public class HookTrigger : MonoBehaviour {
 			dropObject();
 			gameScene.setCatchControllerTexturePressed(false);
 		}
+		Destroy(temp);
 	}
 
 	public void onObjectExlopded(int exlopededObjectID)

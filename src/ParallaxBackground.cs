@@ -83,13 +83,13 @@ public class ParallaxBackground : MonoBehaviour {
         switch (worldID)
         {
             case 1:
-                bg1.transform.position = new Vector3(bg2.transform.position.x, 1.513f, 0f);
+                bg1.transform.position = new Vector3(bg1.transform.position.x, 1.513f, 0f);
                 bg2.transform.position = new Vector3(bg2.transform.position.x, 1.513f, 0f);
                 bg3.transform.position = new Vector3(bg3.transform.position.x, -1.1f, 0f);
 
                 return new Color(0f, 0.769f, 0.871f, 0.004f); //39C4DD;
             case 2:
-                bg1.transform.position = new Vector3(bg2.transform.position.x, 2.08f, 0f);
+                bg1.transform.position = new Vector3(bg1.transform.position.x, 2.08f, 0f);
                 bg2.transform.position = new Vector3(bg2.transform.position.x, 1.33f, 0f);
                 bg3.transform.position = new Vector3(bg3.transform.position.x, -1.5f, 0f);
 

@@ -189,8 +189,8 @@ public class SettingsScene : BaseScene {
                 Vector2 vector2 = Vector2.zero;
                 RaycastHit2D raycastHit2D = Physics2D.Raycast(mousePos2D, vector2);
                 Touch touch = Input.GetTouch(touchId);
-                RaycastHit2D raycastHit2D2 = Physics2D.Raycast((Vector2)raycastHit2D.transform.position, (Vector2)raycastHit2D.transform.forward);
-                if (raycastHit2D2)
+                RaycastHit2D raycastHit2D2 = raycastHit2D.transform != null ? Physics2D.Raycast((Vector2)raycastHit2D.transform.position, (Vector2)raycastHit2D.transform.forward) : raycastHit2D;
+                if (raycastHit2D2 || currentController != null)
                 {
                     if(currentController == null)
                     {
@@ -275,7 +275,7 @@ public class SettingsScene : BaseScene {
                     }
                     else // logic when a certain object has been clicked, it must be the one that will be moved
                     {
-                        if (touches[touchId].phase == TouchPhase.Ended)
+                        if (touches[touchId].phase == TouchPhase.Ended || touches[touchId].phase == TouchPhase.Canceled)
                         {
                             currentController.onTouchEnd(touch.fingerId);                       
                         }

@@ -16,6 +16,7 @@ public class TarmacRock : MonoBehaviour {
 	private float secondsElapsed;
 	private bool runLoopingAnimation;
 	private bool animationFinished;
+	private Coroutine loopingCoroutine;
 
 	private void Start()
 	{
@@ -59,7 +60,7 @@ public class TarmacRock : MonoBehaviour {
 	{
 		if (runLoopingAnimation && animationFinished)
 		{
-			StartCoroutine(loopingAnimation());
+			loopingCoroutine = StartCoroutine(loopingAnimation());
 		}
 	}
 
@@ -74,13 +75,16 @@ public class TarmacRock : MonoBehaviour {
 	public void startLoopingAnimation()
 	{
 		runLoopingAnimation = true;
-		StartCoroutine(loopingAnimation());
+		loopingCoroutine = StartCoroutine(loopingAnimation());
 	}
 
 	public void stopLoopingAnimation()
 	{
 		runLoopingAnimation = false;
-		StopCoroutine(loopingAnimation());
+		if (loopingCoroutine != null)
+		{
+			StopCoroutine(loopingCoroutine);
+		}
 		spriteRenderer.color = Color.white;
 	}
 

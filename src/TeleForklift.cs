@@ -109,10 +109,10 @@ public class TeleForklift : BaseWheeledVehicle {
 		armJoint1.motor = armJoint1Motor;
 		armJoint2Motor.motorSpeed = 0;
 		armJoint2Motor.maxMotorTorque = 20;
-		slideJoint1.motor = armJoint2Motor;
+		armJoint2.motor = armJoint2Motor;
 		armJoint3Motor.motorSpeed = 0;
 		armJoint3Motor.maxMotorTorque = 20;
-		slideJoint2.motor = armJoint3Motor;
+		slideJoint1.motor = armJoint3Motor;
 		armJoint4Motor.motorSpeed = 0;
 		armJoint4Motor.maxMotorTorque = 100;
 		slideJoint2.motor = armJoint4Motor;

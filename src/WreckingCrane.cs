@@ -31,10 +31,9 @@ public class WreckingCrane : BaseWheeledVehicle {
 		armJoint1Motor.motorSpeed = -dirX * 20f;
 		armJoint1Motor.maxMotorTorque = 1000;
 		armJoint1.motor = armJoint1Motor;
-		if(dirY==1 && distanceJoint.distance<=initialRopeDistance){
-			return;
+		if(dirY!=1 || distanceJoint.distance>initialRopeDistance){
+			distanceJoint.distance += 0.0105f*-dirY;
 		}
-		distanceJoint.distance += 0.0105f*-dirY;
 		if(dirX==0){
 			if(armAudioPlaying){
 				armAudioSource.Stop();

@@ -4,6 +4,7 @@
  */
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml.Linq;
@@ -167,6 +168,21 @@ public class LevelTests : PlayerTest {
         Run("tap destroyButton");
         Assert.False(Active("ForkliftRight(Clone)") || Active("switchButton") || Active("destroyButton"));
         Assert.True(Get<Pickup>("Pickup").isActive());
+
+        // A vehicle switched away from while its arm is held parks the arm with its own motor.
+        PlayTemp("<v n='TeleForklift' d='1' x='-3.5' y='-2.4'/><v n='Pickup' d='1' x='4.0' y='-2.4'/>");
+        TeleForklift tele = Get<TeleForklift>("TeleForklift");
+        Run("press upDownController 0 0.5", "frames 3", "tap switchButton");
+        Assert.Equal((0f, 20f), (tele.armJoint2.motor.motorSpeed, tele.armJoint2.motor.maxMotorTorque));
+    }
+
+    // The elements given, as scene 2 plays DIR/temp.xml.
+    private void PlayTemp(string elements) {
+        Start(0);
+        Directory.CreateDirectory(data);
+        File.WriteAllText(Path.Combine(data, "temp.xml"), "<level><info a='14.0' b='3.6'/>" + elements + "</level>");
+        GameManager.getInstance.levelToLoad = "temp";
+        host.Start(2);
     }
 
     [Fact]
@@ -209,13 +225,6 @@ public class LevelTests : PlayerTest {
 
     [Fact]
     public void ElementsAreReadByAttributePositionAndObjectIndicesShareOneSpace() {
-        void PlayTemp(string elements) {
-            Start(0);
-            Directory.CreateDirectory(data);
-            File.WriteAllText(Path.Combine(data, "temp.xml"), "<level><info a='14.0' b='3.6'/>" + elements + "</level>");
-            GameManager.getInstance.levelToLoad = "temp";
-            host.Start(2);
-        }
         PlayTemp("<v x='Truck' y='1' n='-3.0' d='-2.4'/><v n='Pickup' d='0' x='3.0' y='-2.4'/><obj n='bin' x='1.0' y='-2.6'/>"
             + "<what n='box' x='0' y='0'/><pobj n='box' x='4.0' y='-2.7' dx='9.0' dy='-2.7'/><o n='4' ids='1'/>");
         Assert.True(Near(Find("TruckRight").transform.position, -3, -2.4f) && Near(Find("Pickup(Clone)").transform.position, 3, -2.4f)
@@ -227,6 +236,13 @@ public class LevelTests : PlayerTest {
         PlayTemp("<o n='4' ids='0'/><pobj n='box' x='4.0' y='-2.7' dx='9.0' dy='-2.7'/>");
         Assert.Matches("(?s)ArgumentOutOfRange.*GameScene.loadLevel", Engine.errors[0]);
         Engine.errors.Clear();
+
+        // On a device whose culture writes a decimal comma the numbers read the same.
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        Play(1);
+        CultureInfo.CurrentCulture = culture;
+        Assert.True(Near(Find("TruckRight").transform.position, -3, -2.4f) && Near(Find("wallRight").transform.position, 14, 0));
     }
 
     [Fact]

@@ -3,6 +3,8 @@
  * world and bonus complete, level failed, skip and the skip purchase, share, bonus levels in the
  * menu; then the rules they rest on.
  */
+using System;
+using System.IO;
 using UnityEngine;
 using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
@@ -149,6 +151,13 @@ public class ObjectiveTests : PlayerTest {
         Assert.False(Active("menuWindow"));
         Run("frames 20");
         Assert.Equal(Texts.LEVEL_FAILED, Scene.pauseText.text);
+
+        // With health 150, 75 points (the frame of the stay and 74 more) leave half the bar.
+        Directory.CreateDirectory(data);
+        File.WriteAllText(Path.Combine(data, "temp.xml"), File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Resources", "levels", "34.xml")).Replace("h=\"100\"", "h=\"150\""));
+        Start(4);
+        Run("frames 10", "stay oil fireSensor", "frames 74");
+        Assert.Equal(0.25f, Get<HealthBar>("healthBar").transform.localScale.x, 3);
     }
 
     [Fact]

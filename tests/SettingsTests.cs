@@ -132,15 +132,21 @@ public class SettingsTests : PlayerTest {
     }
 
     // Each finger is hit-tested where it is: a second finger picks up a control while the first
-    // rests on the background.
+    // rests where no collider lies, and a control let go there is free again.
     [Fact]
     public void SecondFingerMovesAControl() {
         Start(3);
-        host.Press("background", -3, 1.5f);
+        host.Press("settingsScene", -3, 1.5f);
         host.Frames(2);
         Move("catch", -2, 1);
         Near(3.5f, 0.8f, Find("catch").transform.position);
-        host.Release("background");
+        host.Release("settingsScene");
+
+        host.Press("pause", 0, 0);
+        host.Drag("pause", 0, -2);
+        host.Release("pause");
+        Move("help", 1, -1);
+        Near(-3.9f, 2.1f, Find("help").transform.position);
     }
 
     // Bound = screen half size - collider extents x scale - 0.3, checked while dragging and again

@@ -224,11 +224,8 @@ namespace Player {
             scene.targetPointer = targetPointer;
         }
 
-        // A full-screen collider lies behind the controls: the settings script reads every touch's
-        // hit.
         private static void settings() {
             common(false);
-            Box(Make("background", null, 0, 0, 1), 12.8f, 7.2f);
             GameObject[] controls = controlLayout(null, "digital", "stick", "leftright", "left", "right",
                 "updown", "up", "down", "catch", "pause", "help", "switch", "destroy");
             GameObject sliderBar = Make("sliderBar", null, 0, 1.5f);

@@ -194,6 +194,19 @@ namespace UnityEngine {
             return value > max ? max : value;
         }
 
+        public static float Max(float a, float b) {
+            return a > b ? a : b;
+        }
+
+        public static float Min(float a, float b) {
+            return a < b ? a : b;
+        }
+
+        // The shortest turn from current to target, from -180 to 180 degrees.
+        public static float DeltaAngle(float current, float target) {
+            return ((target - current) % 360 + 540) % 360 - 180;
+        }
+
         public static float Clamp01(float value) {
             return Clamp(value, 0, 1);
         }

@@ -260,6 +260,11 @@ namespace UnityEngine {
             Engine.StopCoroutine(this, routine);
         }
 
+        // Stops the coroutine that StartCoroutine returned; null throws, as in the engine.
+        public void StopCoroutine(Coroutine routine) {
+            routine.done = true;
+        }
+
         public void StopAllCoroutines() {
             Engine.StopCoroutine(this, null);
         }

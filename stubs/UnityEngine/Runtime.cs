@@ -436,7 +436,8 @@ namespace UnityEngine {
         Began,
         Moved,
         Stationary,
-        Ended
+        Ended,
+        Canceled
     }
 
     public struct Touch {
