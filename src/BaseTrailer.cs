@@ -58,7 +58,7 @@ public class BaseTrailer : MonoBehaviour {
 	}
 
 	public virtual void deleteSelf () {
-		Destroy (gameObject.gameObject);
+		Destroy (gameObject);
 	}
 
 	public SpriteRenderer mainRenderer;

@@ -35,7 +35,7 @@ public class DigitalController : BaseController {
         Utils.setAlpha(padBaseSpriteRenderer, padBaseTempColor, 0.7f);
         Utils.setAlpha(padStickSpriteRenderer, padStickTenpColor, 0.7f);
 
-        radius = (padBase.GetComponentInChildren<CircleCollider2D>() as CircleCollider2D).radius;
+        radius = padBase.GetComponentInChildren<CircleCollider2D>().radius;
         // Diagonal positions use radius divided by √2 on both axes so the stick stays on the same
         // circle; with radius 1 that is about 0.707.
         diagonalOffset = radius / Mathf.Sqrt (2.0f);

@@ -415,10 +415,9 @@ public class GameScene : BaseScene {
                 Vector3 wp = Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position);
                 Vector2 touchPos = new Vector2(wp.x, wp.y);
 
-                Vector2 touchPos2D = Vector2.zero;
                 // A raycast with zero direction finds the collider lying under the touch point
                 // itself.
-                RaycastHit2D hit = Physics2D.Raycast(touchPos, touchPos2D);
+                RaycastHit2D hit = Physics2D.Raycast(touchPos, Vector2.zero);
                 Touch input = Input.GetTouch(i);
 
                 if (input.phase == TouchPhase.Began) {

@@ -186,10 +186,9 @@ public class SettingsScene : BaseScene {
             {
                 Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(touchId).position);
                 Vector2 mousePos2D = new Vector2(mousePosition.x, mousePosition.y);
-                Vector2 vector2 = Vector2.zero;
-                RaycastHit2D raycastHit2D = Physics2D.Raycast(mousePos2D, vector2);
+                RaycastHit2D raycastHit2D = Physics2D.Raycast(mousePos2D, Vector2.zero);
                 Touch touch = Input.GetTouch(touchId);
-                RaycastHit2D raycastHit2D2 = raycastHit2D.transform != null ? Physics2D.Raycast((Vector2)raycastHit2D.transform.position, (Vector2)raycastHit2D.transform.forward) : raycastHit2D;
+                RaycastHit2D raycastHit2D2 = raycastHit2D.transform != null ? Physics2D.Raycast(raycastHit2D.transform.position, raycastHit2D.transform.forward) : raycastHit2D;
                 if (raycastHit2D2 || currentController != null)
                 {
                     if(currentController == null)

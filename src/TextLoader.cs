@@ -99,7 +99,7 @@ public class TextLoader
         XmlDocument xmlDoc = new XmlDocument();
         xmlDoc.XmlResolver = null;
 
-        TextAsset textAsset = (TextAsset)Resources.Load("languages/" + language) as TextAsset;
+        TextAsset textAsset = (TextAsset)Resources.Load("languages/" + language);
 
         xmlDoc.LoadXml(textAsset.text);
 
