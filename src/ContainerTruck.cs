@@ -18,7 +18,7 @@ public class ContainerTruck : BaseWheeledVehicle {
 			engineAudioSource.mute = true;
 			armAudioSource.mute = true;
 		}
-		hookTrigger.passGameManager (gameScene, this);
+		hookTrigger.passGameScene (gameScene, this);
 		hookTrigger.setCollideConnected (false);
 	}
 

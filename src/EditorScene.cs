@@ -20,9 +20,9 @@ public class EditorScene : MonoBehaviour {
         xmlDoc.XmlResolver = null;
 
         string filePath = Application.persistentDataPath + "/temp.xml";
-        string dataAsJson = File.ReadAllText(filePath);
+        string levelXml = File.ReadAllText(filePath);
 
-        xmlDoc.LoadXml(dataAsJson);
+        xmlDoc.LoadXml(levelXml);
         XmlNodeList levelsList = xmlDoc.GetElementsByTagName("level");
 
         foreach (XmlNode levelInfo in levelsList) {

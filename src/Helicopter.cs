@@ -35,7 +35,7 @@ public class Helicopter : BaseVehicle
         }
 
         this.rope = new RopeRenderer(this.distanceJoint, this.gameObject, 0, "black", this.direction);
-        this.hookTrigger.passGameManager(this.gameScene, null);
+        this.hookTrigger.passGameScene(this.gameScene, null);
     }
 
     public override void onVehicleActivated()

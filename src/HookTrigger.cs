@@ -112,7 +112,7 @@ public class HookTrigger : MonoBehaviour {
 		}
 	}
 
-	public void passGameManager(GameScene gameScene, BaseWheeledVehicle baseVehicle)
+	public void passGameScene(GameScene gameScene, BaseWheeledVehicle baseVehicle)
 	{
 		this.gameScene = gameScene;
 		this.baseVehicle = baseVehicle;

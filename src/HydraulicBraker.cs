@@ -20,7 +20,7 @@ public class HydraulicBraker : BaseWheeledVehicle
     private bool armAudioPlaying = false;
     private bool drillAudioPlaying = false;
 
-    private int temp = 0;
+    private int updates = 0;
 
     // Use this for initialization
     public override void onAwake()
@@ -89,7 +89,7 @@ public class HydraulicBraker : BaseWheeledVehicle
 
     public override void onUpDownControllerChanged(float y)
     {
-        if (this.temp > 1)
+        if (this.updates > 1)
         {
             if (this.armJoint3.jointTranslation >= this.sliderJointLowerTranslation)
             {
@@ -101,11 +101,11 @@ public class HydraulicBraker : BaseWheeledVehicle
                 this.armJoint3Motor.motorSpeed = 3;
                 this.armJoint3.motor = this.armJoint3Motor;
             }
-            this.temp = 0;
+            this.updates = 0;
         }
         
 
-        this.temp++;
+        this.updates++;
 
         if (!this.drillAudioPlaying)
         {

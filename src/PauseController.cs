@@ -12,9 +12,9 @@ public class PauseController : BaseController {
     /// <summary>
     /// The GameObject parameter is the button that this controller dims and brightens.
     /// </summary>
-    public PauseController(GameObject helpButton, GameScene gameScene) {
+    public PauseController(GameObject pauseButton, GameScene gameScene) {
         this.gameScene = gameScene;
-        spriteRenderer = helpButton.GetComponent<SpriteRenderer>();
+        spriteRenderer = pauseButton.GetComponent<SpriteRenderer>();
         tempColor = spriteRenderer.color;
 
         Utils.setAlpha(spriteRenderer, tempColor, 0.7f);

@@ -43,7 +43,7 @@ public class SelfLoader : BaseLoadableVehicle
         this.rope = new RopeRenderer(this.distanceJoint, this.gameObject, 0, "black", this.direction);
 
         this.initialRopeDistance = this.distanceJoint.distance;
-        this.hookTrigger.passGameManager(this.gameScene, this);
+        this.hookTrigger.passGameScene(this.gameScene, this);
     }
 
     public override void onUpdate()

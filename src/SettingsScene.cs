@@ -186,16 +186,16 @@ public class SettingsScene : BaseScene {
             {
                 Vector3 mousePosition = Camera.main.ScreenToWorldPoint(Input.GetTouch(touchId).position);
                 Vector2 mousePos2D = new Vector2(mousePosition.x, mousePosition.y);
-                RaycastHit2D raycastHit2D = Physics2D.Raycast(mousePos2D, Vector2.zero);
+                RaycastHit2D hit = Physics2D.Raycast(mousePos2D, Vector2.zero);
                 Touch touch = Input.GetTouch(touchId);
-                RaycastHit2D raycastHit2D2 = raycastHit2D.transform != null ? Physics2D.Raycast(raycastHit2D.transform.position, raycastHit2D.transform.forward) : raycastHit2D;
-                if (raycastHit2D2 || currentController != null)
+                RaycastHit2D objectHit = hit.transform != null ? Physics2D.Raycast(hit.transform.position, hit.transform.forward) : hit;
+                if (objectHit || currentController != null)
                 {
                     if(currentController == null)
                     {
                         if (touches[touchId].phase == TouchPhase.Began) // only when no object is being moved when determining what will be moved
                         {
-                            switch (raycastHit2D.transform.gameObject.name)
+                            switch (hit.transform.gameObject.name)
                             {
                                 case "pause":
                                     {

@@ -32,7 +32,7 @@ public class TelescopicCrane : BaseWheeledVehicle {
 		}
 		rope = new RopeRenderer (distanceJoint, gameObject, 0f, "black", direction);
 		initialRopeDistance = distanceJoint.distance;
-		hookTrigger.passGameManager (gameScene, this);
+		hookTrigger.passGameScene (gameScene, this);
 	}
 	
 	public override void onUpdate(){

@@ -21,7 +21,7 @@ public class TowTruck : BaseWheeledVehicle {
 			armAudioSource.mute = true;
 		}
 		rope = new RopeRenderer (distanceJoint, gameObject, 20f, "black", direction);
-		hookTrigger.passGameManager (gameScene, this);
+		hookTrigger.passGameScene (gameScene, this);
 	}
 	
 	public override void onUpdate(){

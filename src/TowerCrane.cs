@@ -22,7 +22,7 @@ public class TowerCrane : BaseVehicle {
 			armAudioSource.mute = true;
 		}
 		rope = new RopeRenderer (distanceJoint, gameObject, 0f, "black", direction);
-		hookTrigger.passGameManager (gameScene, null);
+		hookTrigger.passGameScene (gameScene, null);
 	}
 	
 	public override void onUpdate(){

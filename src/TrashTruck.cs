@@ -18,7 +18,7 @@ public class TrashTruck : BaseLoadableVehicle {
 			engineAudioSource.mute = true;
 			armAudioSource.mute = true;
 		}
-		hookTrigger.passGameManager(gameScene, this);
+		hookTrigger.passGameScene(gameScene, this);
 	}
 	
 	public override void onUpdate(){

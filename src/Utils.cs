@@ -34,11 +34,11 @@ public class Utils {
 	}
 
     public static bool getPrefsBool(string key, int defaultValue) {
-		int o = PlayerPrefs.GetInt (key, defaultValue);
+		int value = PlayerPrefs.GetInt (key, defaultValue);
 
 		// Only a stored 1 reads as true; 0, any other number, or a missing key with a default
 		// other than 1 reads false.
-		if (o == 1) {
+		if (value == 1) {
 			return true;
 		}
 
