@@ -125,7 +125,7 @@ public class BasePositionedObject : MonoBehaviour, IGameObject {
 	}
 
 	/// <summary>
-	/// Check if object has current possition.
+	/// Check if object has current position.
 	/// </summary>
 	/// <returns><c>true</c>, if position requirements are meet, <c>false</c> otherwise.</returns>
 	/// <param name="x">X.</param>

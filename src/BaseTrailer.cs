@@ -24,7 +24,7 @@ public class BaseTrailer : MonoBehaviour {
 	}
 
 	// function called when trailer is connected on crane
-	public void onTrailerConnedted () {
+	public void onTrailerConnected () {
 		trailerStand.SetActive (false);
 		setWheelsEnabled (false);
 		connected = true;

@@ -49,7 +49,7 @@ public abstract class BaseVehicle : MonoBehaviour {
 		
 	}
 
-	public virtual void onObjectExlopded (int exlopededObjectID) {
+	public virtual void onObjectExploded (int explodedObjectID) {
 
 	}
 	// called when player switches vehicle and this becomes current vehicle
@@ -84,8 +84,8 @@ public abstract class BaseVehicle : MonoBehaviour {
 	public virtual void onObjectAttached () {
 	}
 
-	// called when object is detatched from this vehicle
-	public virtual void onObjectDetatched () {
+	// called when object is detached from this vehicle
+	public virtual void onObjectDetached () {
 	}
 
 	public abstract void onActivateVehicle ();

@@ -7,7 +7,7 @@ public class CementTruck : BaseWheeledVehicle {
 
 	public override void onAwake () {
 		
-		setCementParicleEnabled (false);
+		setCementParticleEnabled (false);
 	}
 
 	public override void onStart() {
@@ -29,14 +29,14 @@ public class CementTruck : BaseWheeledVehicle {
 
 	public override void onCatchButtonPressed () {
 		
-		setCementParicleEnabled (true);
+		setCementParticleEnabled (true);
 	}
 
 	public override void onCatchButtonUp () {
-		setCementParicleEnabled (false);
+		setCementParticleEnabled (false);
 	}
 
-	private void setCementParicleEnabled (bool enabled) {
+	private void setCementParticleEnabled (bool enabled) {
 		var em = cementParticles.emission;
 		em.enabled = enabled;
 	}
@@ -62,7 +62,7 @@ public class CementTruck : BaseWheeledVehicle {
 	public override void onDeactivateVehicle () {
 		base.onDeactivateVehicle ();
 		gameScene.catchControllerSetPressingMode (false);
-		setCementParicleEnabled (false);
+		setCementParticleEnabled (false);
 	}
 
 	public override VehicleType getVehicleType () {

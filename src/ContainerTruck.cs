@@ -93,8 +93,8 @@ public class ContainerTruck : BaseWheeledVehicle {
 		hookTrigger.onCatchButtonPressed ();
 	}
 
-	public override void onObjectExlopded (int exlopededObjectID) {
-		hookTrigger.onObjectExlopded (exlopededObjectID);
+	public override void onObjectExploded (int explodedObjectID) {
+		hookTrigger.onObjectExploded (explodedObjectID);
 	}
 
 	public override void onDeleteSelf () {

@@ -17,7 +17,7 @@ public class DigitalController : BaseController {
     private float dirY;
 
     private Color padBaseTempColor;
-    private Color padStickTenpColor;
+    private Color padStickTempColor;
     private SpriteRenderer padBaseSpriteRenderer;
     private SpriteRenderer padStickSpriteRenderer;
 
@@ -30,10 +30,10 @@ public class DigitalController : BaseController {
         padStickSpriteRenderer = padStick.GetComponent<SpriteRenderer>();
 
         padBaseTempColor = padBaseSpriteRenderer.color;
-        padStickTenpColor = padStickSpriteRenderer.color;
+        padStickTempColor = padStickSpriteRenderer.color;
 
         Utils.setAlpha(padBaseSpriteRenderer, padBaseTempColor, 0.7f);
-        Utils.setAlpha(padStickSpriteRenderer, padStickTenpColor, 0.7f);
+        Utils.setAlpha(padStickSpriteRenderer, padStickTempColor, 0.7f);
 
         radius = padBase.GetComponentInChildren<CircleCollider2D>().radius;
         // Diagonal positions use radius divided by √2 on both axes so the stick stays on the same
@@ -45,7 +45,7 @@ public class DigitalController : BaseController {
         clicked = true;
 
         Utils.setAlpha(padBaseSpriteRenderer, padBaseTempColor, 1f);
-        Utils.setAlpha(padStickSpriteRenderer, padStickTenpColor, 1f);
+        Utils.setAlpha(padStickSpriteRenderer, padStickTempColor, 1f);
     }
 
     public void onGetMouseButtonUp() {
@@ -54,7 +54,7 @@ public class DigitalController : BaseController {
         padStick.transform.localPosition = new Vector3(0.0f, 0.0f, 1.0f);
 
         Utils.setAlpha(padBaseSpriteRenderer, padBaseTempColor, 0.7f);
-        Utils.setAlpha(padStickSpriteRenderer, padStickTenpColor, 0.7f);
+        Utils.setAlpha(padStickSpriteRenderer, padStickTempColor, 0.7f);
 
         dirX = 0;
         dirY = 0;

@@ -13,7 +13,7 @@ public class FireTruck : BaseWheeledVehicle
     public override void onAwake()
     {
         this.armJoint1Motor = this.armJoint1.motor;
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
     }
 
     public override void onStart()
@@ -80,7 +80,7 @@ public class FireTruck : BaseWheeledVehicle
         this.waterAudio.Stop();
         this.waterAudioPlaying = false;
 
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
     }
 
     public override VehicleType getVehicleType()
@@ -93,7 +93,7 @@ public class FireTruck : BaseWheeledVehicle
         return GameManager.getInstance.getTextLoader().VEHICLE_FIRE_TRUCK;
     }
 
-    private void setWaterParicleEnabled(bool enabled)
+    private void setWaterParticleEnabled(bool enabled)
     {
         ParticleSystem.EmissionModule em = this.waterParticles.emission;
         em.enabled = enabled;
@@ -101,7 +101,7 @@ public class FireTruck : BaseWheeledVehicle
 
     public override void onCatchButtonPressed()
     {
-        setWaterParicleEnabled(true);
+        setWaterParticleEnabled(true);
 
         if (!this.waterAudioPlaying)
         {
@@ -112,7 +112,7 @@ public class FireTruck : BaseWheeledVehicle
 
     public override void onCatchButtonUp()
     {
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
 
         if (this.waterAudioPlaying)
         {

@@ -619,7 +619,7 @@ public class GameScene : BaseScene {
         objects.Add(b);
         // Registered here, during loading, so the objectives manager already knows this target
         // when start runs after loadLevel.
-        objectivesManager.addPossitionedObject(c);
+        objectivesManager.addPositionedObject(c);
 
         if (name.Equals("oil") || name.Equals("car1")) {
             o.GetComponent<DamageableObject>().setMaxHealth(getInt(value, 5));
@@ -1043,11 +1043,11 @@ public class GameScene : BaseScene {
     /// <summary>
     /// Every remaining vehicle is told the ID of the exploded object so that it can react.
     /// </summary>
-    public void checkVehiclesAfterExplosive(int exlopededObjectID) {
+    public void checkVehiclesAfterExplosive(int explodedObjectID) {
 
         for (int i = 0; i < vehiclesCount; i++) {
 
-            vehicles[i].onObjectExlopded(exlopededObjectID);
+            vehicles[i].onObjectExploded(explodedObjectID);
 
         }
 

@@ -194,9 +194,9 @@ public class Helicopter : BaseVehicle
         return VehicleType.HELICOPTER;
     }
 
-    public override void onObjectExlopded(int exlopededObjectID)
+    public override void onObjectExploded(int explodedObjectID)
     {
-        this.hookTrigger.onObjectExlopded(exlopededObjectID);
+        this.hookTrigger.onObjectExploded(explodedObjectID);
     }
 
     public override string getDriveVehicleString()

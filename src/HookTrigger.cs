@@ -66,7 +66,7 @@ public class HookTrigger : MonoBehaviour {
 		audioSource.Play();
 		if (baseVehicle != null)
 		{
-			baseVehicle.onObjectDetatched();
+			baseVehicle.onObjectDetached();
 		}
 	}
 
@@ -88,9 +88,9 @@ public class HookTrigger : MonoBehaviour {
 		Destroy(temp);
 	}
 
-	public void onObjectExlopded(int exlopededObjectID)
+	public void onObjectExploded(int explodedObjectID)
 	{
-		if (connectedObjectID == exlopededObjectID)
+		if (connectedObjectID == explodedObjectID)
 		{
 			Destroy(tempJoint);
 			tempJoint = null;
@@ -99,7 +99,7 @@ public class HookTrigger : MonoBehaviour {
 			gameScene.setCatchControllerTexturePressed(false);
 			if (baseVehicle != null)
 			{
-				baseVehicle.onObjectDetatched();
+				baseVehicle.onObjectDetached();
 			}
 		}
 	}

@@ -24,7 +24,7 @@ public class Ladder : BaseWheeledVehicle
         this.armJoint2Motor = this.slideJoint1.motor;
         this.armJoint3Motor = this.armJoint3.motor;
 
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
     }
 
     public override void onStart()
@@ -104,7 +104,7 @@ public class Ladder : BaseWheeledVehicle
         return VehicleType.TELE_CRANE;
     }
 
-    public override void onObjectExlopded(int exlopededObjectID)
+    public override void onObjectExploded(int explodedObjectID)
     {
         
     }
@@ -132,7 +132,7 @@ public class Ladder : BaseWheeledVehicle
         this.waterAudio.Stop();
         this.waterAudioPlaying = false;
 
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
 
         if (this.armAudioPlaying)
         {
@@ -158,12 +158,12 @@ public class Ladder : BaseWheeledVehicle
         this.maxSpeed = 300;
     }
 
-    public override void onObjectDetatched()
+    public override void onObjectDetached()
     {
         this.maxSpeed = 500;
     }
 
-    private void setWaterParicleEnabled(bool enabled)
+    private void setWaterParticleEnabled(bool enabled)
     {
         ParticleSystem.EmissionModule em = this.waterParticles.emission;
         em.enabled = enabled;
@@ -171,7 +171,7 @@ public class Ladder : BaseWheeledVehicle
 
     public override void onCatchButtonPressed()
     {
-        setWaterParicleEnabled(true);
+        setWaterParticleEnabled(true);
 
         if (!this.waterAudioPlaying)
         {
@@ -182,7 +182,7 @@ public class Ladder : BaseWheeledVehicle
 
     public override void onCatchButtonUp()
     {
-        setWaterParicleEnabled(false);
+        setWaterParticleEnabled(false);
 
         if (this.waterAudioPlaying)
         {

@@ -76,8 +76,8 @@ public class LevelSelectionWindow : MonoBehaviour {
     private void handleTouch() {
         if (Input.GetMouseButtonUp(0)) {
             //Cast a ray to get the clicked object
-            Vector3 clickPosInWold = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            Vector2 pos = new Vector2(clickPosInWold.x, clickPosInWold.y);
+            Vector3 clickPosInWorld = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            Vector2 pos = new Vector2(clickPosInWorld.x, clickPosInWorld.y);
             Vector2 direction = Vector2.zero;
             RaycastHit2D rayHit = Physics2D.Raycast(pos, direction);
 

@@ -162,7 +162,7 @@ public class ObjectivesManager  {
 		objectivesWindow.displayMessage(message);
 	}
 
-	public void 		addPossitionedObject(BasePositionedObject o) {
+	public void 		addPositionedObject(BasePositionedObject o) {
 
 		//puts the object of specific type into a list of same type object
 		BaseObject.ObjectType type = o.objectType;

@@ -144,9 +144,9 @@ public class ParallaxBackground : MonoBehaviour {
         /// 1 means the original object is the next tile to move, -1 means the clone; the two
         /// transform fields below are always set to match this flag.
         /// </summary>
-        private int idToBechanged;
+        private int idToBeChanged;
         private Transform transformToBeChanged;
-        private Transform opositeTransform;
+        private Transform oppositeTransform;
         /// <summary>
         /// Camera x seen on the previous update, used to measure how far the camera moved since
         /// then.
@@ -182,7 +182,7 @@ public class ParallaxBackground : MonoBehaviour {
                 if (moveDirection != MoveDirection.RIGHT)
                 {
                     moveDirection = MoveDirection.RIGHT;
-                    swapReferences(idToBechanged);
+                    swapReferences(idToBeChanged);
                 }
             }
             else
@@ -191,7 +191,7 @@ public class ParallaxBackground : MonoBehaviour {
                 if (moveDirection == MoveDirection.RIGHT)
                 {
                     moveDirection = MoveDirection.LEFT;
-                    swapReferences(idToBechanged);
+                    swapReferences(idToBeChanged);
                 }
             }
             previousX = currentX;
@@ -203,28 +203,28 @@ public class ParallaxBackground : MonoBehaviour {
             {
                 Vector3 pos = transformToBeChanged.position;
                 float bounds = (direction * extentsX) * 2;  //container size
-                pos.x = opositeTransform.position.x - bounds;
+                pos.x = oppositeTransform.position.x - bounds;
                 transformToBeChanged.position = pos;
 
-                if (idToBechanged > 0) {
+                if (idToBeChanged > 0) {
                     transformToBeChanged = clone.transform;
-                    opositeTransform = parallaxObject.transform;
-                    idToBechanged = -1;
+                    oppositeTransform = parallaxObject.transform;
+                    idToBeChanged = -1;
                 }
                 else {
                     transformToBeChanged = parallaxObject.transform;
-                    opositeTransform = clone.transform;
-                    idToBechanged = 1;
+                    oppositeTransform = clone.transform;
+                    idToBeChanged = 1;
                 }
             }
         }
 
         public void setup()
         {
-            float aspectmRatio = (float)Screen.width / (float)Screen.height;
+            float aspectRatio = (float)Screen.width / (float)Screen.height;
             float camHeight = Camera.main.orthographicSize;
             // Measured once here; a later screen size change is not picked up.
-            screenWidth = camHeight * aspectmRatio;
+            screenWidth = camHeight * aspectRatio;
 
             //setup
             mainCamera = Camera.main;
@@ -247,16 +247,16 @@ public class ParallaxBackground : MonoBehaviour {
             // negative speed starts with the clone.
             if (parallaxSpeed > 0)
             {
-                idToBechanged = 1;
+                idToBeChanged = 1;
                 transformToBeChanged = parallaxObject.transform;
-                opositeTransform = clone.transform;
+                oppositeTransform = clone.transform;
                 moveDirection = MoveDirection.LEFT;
             }
             else
             {
-                idToBechanged = -1;
+                idToBeChanged = -1;
                 transformToBeChanged = clone.transform;
-                opositeTransform = parallaxObject.transform;
+                oppositeTransform = parallaxObject.transform;
                 moveDirection = MoveDirection.RIGHT;
             }
         }
@@ -269,15 +269,15 @@ public class ParallaxBackground : MonoBehaviour {
         {
             if (id == 1)
             {
-                idToBechanged = -1;
+                idToBeChanged = -1;
                 transformToBeChanged = clone.transform;
-                opositeTransform = parallaxObject.transform;
+                oppositeTransform = parallaxObject.transform;
             }
             else
             {
-                idToBechanged = 1;
+                idToBeChanged = 1;
                 transformToBeChanged = parallaxObject.transform;
-                opositeTransform = clone.transform;
+                oppositeTransform = clone.transform;
             }
         }
 

@@ -133,9 +133,9 @@ public class SelfLoader : BaseLoadableVehicle
         return VehicleType.SELF_LOADER;
     }
 
-    public override void onObjectExlopded(int exlopededObjectID)
+    public override void onObjectExploded(int explodedObjectID)
     {
-        this.hookTrigger.onObjectExlopded(exlopededObjectID);
+        this.hookTrigger.onObjectExploded(explodedObjectID);
     }
 
     public override string getDriveVehicleString()
@@ -192,7 +192,7 @@ public class SelfLoader : BaseLoadableVehicle
         this.armSpeed = 1.5f;
     }
 
-    public override void onObjectDetatched()
+    public override void onObjectDetached()
     {
         this.armSpeed = 2.0f;
     }

@@ -100,8 +100,8 @@ public class TelescopicCrane : BaseWheeledVehicle {
 		return VehicleType.TELE_CRANE;
 	}
 	
-	public override void onObjectExlopded(int exlopededObjectID){
-		hookTrigger.onObjectExlopded (exlopededObjectID);
+	public override void onObjectExploded(int explodedObjectID){
+		hookTrigger.onObjectExploded (explodedObjectID);
 	}
 	public override string getDriveVehicleString(){
 		return GameManager.getInstance.getTextLoader().VEHICLE_TELE_CRANE;
@@ -138,5 +138,5 @@ public class TelescopicCrane : BaseWheeledVehicle {
 	}
 
 	public override void onObjectAttached(){maxSpeed = 300;}
-	public override void onObjectDetatched(){maxSpeed = 500;}
+	public override void onObjectDetached(){maxSpeed = 500;}
 }

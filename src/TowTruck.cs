@@ -76,8 +76,8 @@ public class TowTruck : BaseWheeledVehicle {
 		return VehicleType.TOW_TRUCK;
 	}
 	
-	public override void onObjectExlopded(int exlopededObjectID){
-		hookTrigger.onObjectExlopded (exlopededObjectID);
+	public override void onObjectExploded(int explodedObjectID){
+		hookTrigger.onObjectExploded (explodedObjectID);
 	}
 	public override string getDriveVehicleString(){
 		return GameManager.getInstance.getTextLoader().VEHICLE_TOW_TRUCK;

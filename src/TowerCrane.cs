@@ -67,8 +67,8 @@ public class TowerCrane : BaseVehicle {
 		return VehicleType.TOWER_CRANE;
 	}
 	
-	public override void onObjectExlopded(int exlopededObjectID){
-		hookTrigger.onObjectExlopded (exlopededObjectID);
+	public override void onObjectExploded(int explodedObjectID){
+		hookTrigger.onObjectExploded (explodedObjectID);
 	}
 	public override string getDriveVehicleString(){
 		return GameManager.getInstance.getTextLoader().VEHICLE_TOWER_CRANE;
@@ -88,5 +88,5 @@ public class TowerCrane : BaseVehicle {
 	public override void onDeleteSelf(){hookTrigger.onVehicleDeleted();}
 
 	public override void onObjectAttached(){hookSpeed = 1f;}
-	public override void onObjectDetatched(){hookSpeed = 1.5f;}
+	public override void onObjectDetached(){hookSpeed = 1.5f;}
 }

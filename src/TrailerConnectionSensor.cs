@@ -60,7 +60,7 @@ public class TrailerConnectionSensor : MonoBehaviour {
 		tempJoint.connectedAnchor = trailer.getSensorLocalPos();
 		connected = true;
 		gameScene.setCatchControllerTexturePressed(true);
-		trailer.onTrailerConnedted();
+		trailer.onTrailerConnected();
 		audioSource.Play();
 	}
 

@@ -86,8 +86,8 @@ public class TrashTruck : BaseLoadableVehicle {
 	public override void onCatchButtonPressed(){
 		hookTrigger.onCatchButtonPressed();
 	}
-	public override void onObjectExlopded(int exlopededObjectID){
-		hookTrigger.onObjectExlopded (exlopededObjectID);
+	public override void onObjectExploded(int explodedObjectID){
+		hookTrigger.onObjectExploded (explodedObjectID);
 	}
 	public override void onDeleteSelf(){hookTrigger.onVehicleDeleted();}
 
