@@ -1317,12 +1317,12 @@ public class GameScene : BaseScene {
 	   GameObject terrain = Instantiate(Utils.getPrefabFromResources("terrain", getString(value, 0)), new Vector3(getFloat(value, 1), getFloat(value, 2), 0), Quaternion.identity) as GameObject;
 
 	   var terrainPath = terrain.GetComponent<Ferr2D_Path>();
-	   var terrainTerrain = terrain.GetComponent<Ferr2DT_PathTerrain>();
+	   var pathTerrain = terrain.GetComponent<Ferr2DT_PathTerrain>();
 
 	   // The prefab's own path and direction overrides are cleared, so that only the points from
 	   // the level file shape the terrain.
 	   terrainPath.pathVerts.Clear();
-	   terrainTerrain.directionOverrides.Clear();
+	   pathTerrain.directionOverrides.Clear();
 
 	   var edges = value.SelectNodes("p");
 
@@ -1331,7 +1331,7 @@ public class GameScene : BaseScene {
 	      terrainPath.pathVerts.Add(new Vector2(getFloat(edge, 0),getFloat(edge, 1)));
 	      // Each point carries x, y and an integer cast to a terrain direction; the two lists stay
 	      // the same length, one entry per point.
-	      terrainTerrain.directionOverrides.Add((Ferr2DT_TerrainDirection)getInt(edge, 2));
+	      pathTerrain.directionOverrides.Add((Ferr2DT_TerrainDirection)getInt(edge, 2));
 
 	   }
 
